@@ -1,0 +1,54 @@
+using Class_tools;
+using OpenForYouyi.StructY;
+using ScriptInfo;
+using SHOW_TEMP;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace _999_模拟盘口_GamePort
+{
+    public class Tools
+    {
+        /// <summary>
+        /// 检查是否存在的东西
+        /// </summary>
+        /// <param name="cache"></param>
+        /// <param name="value"></param>
+        /// <param name="checkonty"></param>
+        /// <returns></returns>
+        public static bool Exists(Dictionary<List<string>, string> cache, string value, bool checkonty = false)
+        {
+            bool is_exist = false;
+            foreach (var item in cache) {
+                if (!checkonty && item.Key.Contains(value))
+                {
+                    is_exist= true;
+                    break;
+                }
+                else if (checkonty ? item.Value.Equals(value) : false)
+                {
+                    is_exist= true;
+                    break;
+                }
+            };
+            return is_exist;
+        }
+        public static bool ExistKey(Dictionary<List<string>, string> cache, List<string> keys)
+        {
+            var key = cache.Keys;
+            bool is_exist = false;
+            //如果同样数量的
+            foreach (var item in key)
+            {
+                if (item.All(keys.Contains) && item.Count == keys.Count)
+                {
+                    is_exist = true;
+                    break;
+                }
+            };
+            return is_exist;
+        }
+    }
+}
