@@ -30,6 +30,8 @@ namespace _999_模拟盘口_GamePort
 
         public override string Guid => "{7E402141-C2B7-4FEA-B3B5-E62792D6A605}";
 
+        public string GetResult(HttpItem item) => tuHttp.GetHtml(item);
+
         public override double Versions
         {
             get => 1.0;

@@ -3,7 +3,6 @@ using LotteryData.Enums;
 using OpenForYouyi;
 using OpenForYouyi.Interface;
 using OpenForYouyi.StructY;
-using SHOW_TEMP;
 using System;
 using System.Diagnostics.Eventing.Reader;
 using System.Windows.Forms;

@@ -1,7 +1,5 @@
 using Class_tools;
 using OpenForYouyi.StructY;
-using ScriptInfo;
-using SHOW_TEMP;
 using System;
 using System.Collections.Generic;
 using System.Linq;
