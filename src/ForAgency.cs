@@ -83,6 +83,8 @@ namespace _999_模拟盘口_GamePort
                 {
                     return;
                 }
+                if (!LastGetUserBetNum.ContainsKey(gameType))
+                    LastGetUserBetNum.Add(gameType, new Dictionary<string, Dictionary<List<string>, string>>());
                 List<Struct_UserBet> orders = new List<Struct_UserBet>();
                 List<string> ss = html.Split('#').ToList();
                 for (int i = 0; i < ss.Count; i++)
@@ -131,7 +133,7 @@ namespace _999_模拟盘口_GamePort
                 {
                     if (!LastGetUserBetNum[gameType].ContainsKey(userAccount))
                         LastGetUserBetNum[gameType].Add(userAccount, new Dictionary<List<string>, string>());
-                    if (Tools.Exists(LastGetUserBetNum[gameType][userAccount], orders.First().GameIndex, true))
+                    if (!Tools.Exists(LastGetUserBetNum[gameType][userAccount], orders.First().GameIndex, true))
                     {
                         LastGetUserBetNum[gameType][userAccount].Clear();
                     }
