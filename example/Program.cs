@@ -34,6 +34,9 @@ class Program
             Console.WriteLine("agency login: {0} {1} as {2}", ok, result, login.userName);
             agency.SetNavUrls(new List<string> { server.Url }, new Struct_NavUrlAndCode { NavUrl = server.Url, NavCode = "8888" }, false);
             Console.WriteLine("nav: {0} code {1}", agency.GetNavUrlAndCode.NavUrl, agency.GetNavUrlAndCode.NavCode);
+            ForUser member = new ForUser { PortAtt = new Struct_PortAttribute_User() };
+            member.user_OnNeedLogin("", out Enum_LoginResult memberResult);
+            Console.WriteLine("member login: {0}, IsLogin {1}", memberResult, member.PortAtt.IsLogin);
 
             do
             {
@@ -41,6 +44,8 @@ class Program
                 Console.WriteLine("users: " + string.Join(",", users.Keys));
                 foreach (string user in users.Keys)
                     agency.GetBetData(gameType, user, "", out string errCode);
+                Struct_GameInfo info = member.GetGameInfo(gameType);
+                Console.WriteLine("game info: {0} {1}, opens in {2}s, closes in {3}s", info.gameType, info.GameIndex, info.OpenTime, info.CloseTime);
             } while (Console.ReadLine() != null);
         }
     }

@@ -21,7 +21,7 @@ namespace _999_模拟盘口_GamePort
                 return http.Nav;
             }
         }
-        public GoHttp http;
+        public GoHttp http = new GoHttp();
         public override OpenForYouyi.StructY.Struct_GameInfo GetGameInfo(GameType gameType)
         {
             LotteryData.Enums.GameType targetType = gameType;
