@@ -100,7 +100,7 @@ namespace _999_模拟盘口_GamePort
                     if (Tu_string.NotNullOrWhite(order.BetNum) && LastGetUserBetNum[gameType].ContainsKey(userAccount) &&
                         Tools.Exists(LastGetUserBetNum[gameType][userAccount], order.BetNum)) continue;
                     //訂單號沒有重複，並且不為空訂單對象TIME
-                    if (!orders.Exists(a => a.BetNum.Contains(order.BetNum)) && Tu_string.NotNullOrWhite(order.BetNum))
+                    if (!orders.Exists(a => a.BetNum == order.BetNum) && Tu_string.NotNullOrWhite(order.BetNum))
                     {
                         order.GameIndex = vv[0];
                         order.BetContet = Tu_string.GetLeft_k(vv[3], "$").Trim();
@@ -151,6 +151,7 @@ namespace _999_模拟盘口_GamePort
             }
             catch (Exception ex)
             {
+                errCode = ex.Message;
                 return;
             }
         }
