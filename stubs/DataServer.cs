@@ -1,6 +1,7 @@
 // Replacement for the data server at Static_parms.UpServerData, which can't be had here:
 // an HttpListener on 127.0.0.1 serving a bets file, read again at each request, one bet a line:
 // user|game type|game index|bet number|bet time|content|money
+using Class_tools;
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
@@ -60,7 +61,7 @@ public class DataServer : IDisposable
         if (request.Url.AbsolutePath != "/FollowSoft/DownData")
             return null;
         JObject asked = JObject.Parse(new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
-        string[] found = bets.Where(b => b[0].Split('_')[0] == (string)asked["userAccount"] && b[1] == (string)asked["GameTypeStr"] && b[2] == (string)asked["GameIndex"])
+        string[] found = bets.Where(b => Tu_string.GetLeft_k(b[0], "_") == (string)asked["userAccount"] && b[1] == (string)asked["GameTypeStr"] && b[2] == (string)asked["GameIndex"])
             .Select(b => string.Join("=", b[2], b[3], b[4], b[5] + "$" + b[6])).ToArray();
         return found.Length > 0 ? string.Join("#", found) : "本次请求并未返回任何数据";
     }
