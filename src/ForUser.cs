@@ -4,7 +4,6 @@ using OpenForYouyi;
 using OpenForYouyi.Interface;
 using OpenForYouyi.StructY;
 using System;
-using System.Diagnostics.Eventing.Reader;
 using System.Windows.Forms;
 namespace _999_模拟盘口_GamePort
 {
@@ -24,25 +23,20 @@ namespace _999_模拟盘口_GamePort
         public GoHttp http = new GoHttp();
         public override OpenForYouyi.StructY.Struct_GameInfo GetGameInfo(GameType gameType)
         {
-            LotteryData.Enums.GameType targetType = gameType;
-            int sub = ((int)LotteryData.Static_Lottery.GameNextInfo[targetType].OpenTime.Subtract(DateTime.Now).TotalSeconds);
-            int interval = 0;
-            if (sub < interval) sub = 0;
-            OpenForYouyi.StructY.Struct_GameInfo gameinfo = new Struct_GameInfo()
+            int secondsToOpen = (int)LotteryData.Static_Lottery.GameNextInfo[gameType].OpenTime.Subtract(DateTime.Now).TotalSeconds;
+            if (secondsToOpen < 0) secondsToOpen = 0;
+            return new Struct_GameInfo()
             {
-                GameIndex = LotteryData.Static_Lottery.GameNextInfo[targetType].NextGameIndex,
-                CloseTime = sub - 10,
-                OpenTime = sub,
+                GameIndex = LotteryData.Static_Lottery.GameNextInfo[gameType].NextGameIndex,
+                CloseTime = secondsToOpen - 10,
+                OpenTime = secondsToOpen,
                 gameType = gameType
             };
-            return gameinfo;
         }
 
         public override OpenForYouyi.StructY.Enum_UserState GetUserState()
         {
-            Enum_UserState state = Enum_UserState.Login;
-
-            return state;
+            return Enum_UserState.Login;
         }
 
         public override void user_OnNeedLogin(string loginMsg, out Enum_LoginResult errMsg)
