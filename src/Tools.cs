@@ -14,18 +14,18 @@ namespace _999_模拟盘口_GamePort
         /// </summary>
         /// <param name="cache"></param>
         /// <param name="value"></param>
-        /// <param name="checkonty"></param>
+        /// <param name="checkValue"></param>
         /// <returns></returns>
-        public static bool Exists(Dictionary<List<string>, string> cache, string value, bool checkonty = false)
+        public static bool Exists(Dictionary<List<string>, string> cache, string value, bool checkValue = false)
         {
             bool is_exist = false;
             foreach (var item in cache) {
-                if (!checkonty && item.Key.Contains(value))
+                if (!checkValue && item.Key.Contains(value))
                 {
                     is_exist= true;
                     break;
                 }
-                else if (checkonty ? item.Value.Equals(value) : false)
+                else if (checkValue && item.Value.Equals(value))
                 {
                     is_exist= true;
                     break;
@@ -35,10 +35,9 @@ namespace _999_模拟盘口_GamePort
         }
         public static bool ExistKey(Dictionary<List<string>, string> cache, List<string> keys)
         {
-            var key = cache.Keys;
             bool is_exist = false;
             //如果同样数量的
-            foreach (var item in key)
+            foreach (var item in cache.Keys)
             {
                 if (item.All(keys.Contains) && item.Count == keys.Count)
                 {
