@@ -86,26 +86,26 @@ namespace _999_模拟盘口_GamePort
                 if (!LastGetUserBetNum.ContainsKey(gameType))
                     LastGetUserBetNum.Add(gameType, new Dictionary<string, Dictionary<List<string>, string>>());
                 List<Struct_UserBet> orders = new List<Struct_UserBet>();
-                List<string> ss = html.Split('#').ToList();
-                for (int i = 0; i < ss.Count; i++)
+                List<string> records = html.Split('#').ToList();
+                for (int i = 0; i < records.Count; i++)
                 {
-                    if (!ss[i].Contains("=") || string.IsNullOrWhiteSpace(ss[i]))
+                    if (!records[i].Contains("=") || string.IsNullOrWhiteSpace(records[i]))
                     {
                         continue;
                     }
-                    List<string> vv = ss[i].Split('=').ToList();
+                    List<string> fields = records[i].Split('=').ToList();
                     Struct_UserBet order = new Struct_UserBet();
-                    order.BetNum = vv[1];
+                    order.BetNum = fields[1];
                     //此處代理端判斷自已的緩存
                     if (Tu_string.NotNullOrWhite(order.BetNum) && LastGetUserBetNum[gameType].ContainsKey(userAccount) &&
                         Tools.Exists(LastGetUserBetNum[gameType][userAccount], order.BetNum)) continue;
                     //訂單號沒有重複，並且不為空訂單對象TIME
                     if (!orders.Exists(a => a.BetNum == order.BetNum) && Tu_string.NotNullOrWhite(order.BetNum))
                     {
-                        order.GameIndex = vv[0];
-                        order.BetContet = Tu_string.GetLeft_k(vv[3], "$").Trim();
-                        order.BetMoney = Convert.ToDouble(Tu_string.GetRight_K(vv[3], "$").Trim());
-                        order.BetTime = vv[2];
+                        order.GameIndex = fields[0];
+                        order.BetContet = Tu_string.GetLeft_k(fields[3], "$").Trim();
+                        order.BetMoney = Convert.ToDouble(Tu_string.GetRight_K(fields[3], "$").Trim());
+                        order.BetTime = fields[2];
                         order.userName = userAccount;
                         order.GameType = gameType;
                         order.GameTypeStr = gameType.ToString();
@@ -219,7 +219,7 @@ namespace _999_模拟盘口_GamePort
 
         public override void SetNavUrls(List<string> navUrls, Struct_NavUrlAndCode NavUrlAndCode, bool startAgainLogin)
         {
-            if(navUrls != null)if (navUrls.Count > 0)
+            if (navUrls != null && navUrls.Count > 0)
             {
                 http.NavUrls = new List<string>(navUrls);
             }
